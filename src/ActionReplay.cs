@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Records each player's pose and camera every physics step, and after death plays the last
+/// recorded steps back, shifted along x so the replay sits away from the live map.
+/// </summary>
+public class ActionReplay : MonoBehaviour
+{
+    private bool isInReplayMode = false;
+    private Rigidbody rigidbody;
+    private int currentReplayIndex = 0;
+
+    private List<ActionReplayRecord> actionReplayRecords = new List<ActionReplayRecord>();
+    private List<ActionReplayRecord> actionReplayRecordsKiller = new List<ActionReplayRecord>();
+
+    private bool flipReplay = false;
+
+    /// <summary>
+    /// A replay copy of a character has this set, so it neither records nor starts replays of its
+    /// own.
+    /// </summary>
+    public bool _isKiller = false;
+    public int playerID;
+    public GameObject _killer;
+    
+    void FixedUpdate()
+    {
+     
+       if (!_isKiller)
+       {
+        if (isInReplayMode == false)
+        {
+            ActionReplayManager.Instance.AddRecord(
+                playerID,
+                new ActionReplayRecord()
+                {
+                    player_position = transform.position,
+                    player_rotation = transform.rotation,
+                    camera_position = CameraManager.Instance.GetMyCamera(this.gameObject).transform.position,
+                    camera_rotation = CameraManager.Instance.GetMyCamera(this.gameObject).transform.rotation
+
+                }
+                );
+        }
+        else
+        {
+            // Playback advances one record per physics step and stops moving once the records run
+            // out, leaving the last pose in place.
+            int next = currentReplayIndex + 1;
+
+            Debug.Log("Replay: " + next);
+
+            if (next < actionReplayRecords.Count)
+            {
+                SetTransform(next, false);
+                
+            }
+            if (next < actionReplayRecordsKiller.Count)
+            {
+                _killer.GetComponent<ActionReplay>().SetTransform(next, true);
+            }
+        }
+
+       }
+       
+    }
+
+    public void ClearReplays()
+    {
+        actionReplayRecords.Clear();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (!_isKiller)
+        {
+        if (this.gameObject.GetComponent<Death>()._alive == false)
+        {
+            if (flipReplay == false)
+            {
+                Debug.Log("Replay Start");
+
+                _killer = Instantiate(PlayerReplaySpawner.Instance.SpawnreplayCharacter());
+                // The spawned copy gets this player's own record list, shared by reference with
+                // the manager, so trimming in the manager also shortens the replay.
+                _killer.GetComponent<ActionReplay>().actionReplayRecords = ActionReplayManager.Instance.getRecordsForPlayer(playerID);
+
+
+                _killer.GetComponent<ActionReplay>().SetTransform(0, true);
+                // Null when the killer id has never recorded; the Count check during playback
+                // would then throw.
+                actionReplayRecordsKiller = ActionReplayManager.Instance.getRecordsForPlayer(this.GetComponent<Death>()._killerID);
+
+                isInReplayMode = true;
+                // The controller is disabled so it does not fight the transforms set directly
+                // during replay.
+                this.GetComponent<CharacterController>().enabled = false;
+
+                actionReplayRecords = ActionReplayManager.Instance.getRecordsForPlayer(playerID);
+
+                
+                SetTransform(0, false);
+
+                // Latches so the replay is set up only once per death; cleared again when the
+                // player is alive.
+                flipReplay = true;
+                
+            }
+        }
+        else
+        {
+            isInReplayMode = false;
+            flipReplay = false;
+
+            if (this.GetComponent<CharacterController>().enabled == false)
+            {
+                this.GetComponent<CharacterController>().enabled = true;
+            }
+
+            
+            if (_killer)
+            {
+                Destroy(_killer);
+            }
+        }
+       }
+    }
+
+    /// <summary>
+    /// The flag picks the list in reverse of its name: true reads actionReplayRecords, which on the
+    /// spawned copy holds the dead player's records.
+    /// </summary>
+    private void SetTransform(int index, bool killer)
+    {
+        currentReplayIndex = index;
+
+        ActionReplayRecord transformData;
+
+        if (killer)
+        {
+            transformData = actionReplayRecords[index];
+        }
+        else
+        {
+            transformData = actionReplayRecordsKiller[index];
+            
+        }
+
+        
+        this.transform.position = new Vector3(
+            transformData.player_position.x + ActionReplayManager._MAP_OFFSET_FOR_REPLAY,
+            transformData.player_position.y,
+            transformData.player_position.z
+            );
+
+        this.transform.rotation = transformData.player_rotation;
+
+        // Only the dead player's own camera follows the recorded camera path; the copy has no
+        // camera of its own.
+        if (!killer)
+        {
+            CameraManager.Instance.GetMyCamera(this.gameObject).transform.position = new Vector3(
+            transformData.camera_position.x + ActionReplayManager._MAP_OFFSET_FOR_REPLAY,
+            transformData.camera_position.y,
+            transformData.camera_position.z
+            );
+
+            CameraManager.Instance.GetMyCamera(this.gameObject).transform.rotation = transformData.camera_rotation;
+        }
+        
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UIElements;
+
+/// <summary>
+/// Adds no behaviour: it has no fields and Awake runs no code.
+/// </summary>
+public class Unloader : MonoBehaviour
+{
+    void Awake()
+    {
+        
+    }
+}
