@@ -2,7 +2,6 @@ using System.Collections;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Animations;
 
 /// <summary>
 /// Shows the killed player a death screen for four seconds, then returns them to play at a free
