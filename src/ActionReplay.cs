@@ -82,7 +82,7 @@ public class ActionReplay : MonoBehaviour
             {
                 Debug.Log("Replay Start");
 
-                _killer = Instantiate(PlayerReplaySpawner.Instance.SpawnreplayCharacter());
+                _killer = PlayerReplaySpawner.Instance.SpawnreplayCharacter();
                 // The spawned copy gets this player's own record list, shared by reference with
                 // the manager, so trimming in the manager also shortens the replay.
                 _killer.GetComponent<ActionReplay>().actionReplayRecords = ActionReplayManager.Instance.getRecordsForPlayer(playerID);
