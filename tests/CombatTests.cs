@@ -1,0 +1,105 @@
+using System.Linq;
+using Cinemachine;
+using StarterAssets;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class CombatTests
+{
+    [Fact]
+    public void J8_AimingSwapsTheCrosshairAndAShotKillsAndScores()
+    {
+        Game game = Play.Round();
+        GameObject shooter = game.pads[0], target = game.pads[1];
+        Play.Face(shooter, target.transform.position);
+        game.Run("wait 0.04");
+        Assert.True(Play.Canvas(shooter).GetChild(1).gameObject.activeSelf);
+        Assert.False(Play.Canvas(shooter).GetChild(0).gameObject.activeSelf);
+        game.Run("shoot 1");
+        game.Run("wait 0.04");
+        Assert.True(shooter.GetComponent<LineRenderer>().enabled);
+        game.Run("wait 0.06");
+        Assert.False(shooter.GetComponent<LineRenderer>().enabled);
+        Assert.False(target.GetComponent<Death>()._alive);
+        Assert.Equal("score: 100", Play.Text(shooter, 3).text);
+        Assert.Equal("enemy hit", SoundManager.Instance.EffectsSource.clip.name);
+    }
+
+    [Fact]
+    public void J9_TheVictimSeesADeathScreenThenRespawnsOnAFreePoint()
+    {
+        Game game = Play.Round();
+        GameObject killer = game.pads[0], victim = game.pads[1];
+        Play.Kill(game);
+        Assert.False(victim.GetComponent<FirstPersonController>().enabled);
+        Assert.Equal(new Vector3(8, 0, 8), killer.transform.position);
+        Assert.True(Play.Text(victim, 2).enabled);
+        Assert.Equal("killed by player: 1", Play.Text(victim, 2).text);
+        Assert.False(Play.Canvas(victim).GetChild(0).GetComponent<Image>().enabled);
+        game.Run("wait 4");
+        Assert.False(Play.Text(victim, 2).enabled);
+        Assert.Equal("killed by", Play.Text(victim, 2).text);
+        Assert.True(victim.GetComponent<Death>()._alive);
+        Assert.True(victim.GetComponent<FirstPersonController>().enabled);
+        Assert.Contains(GameObject.FindGameObjectsWithTag("Respawn"), p => p.transform.position.Equals(victim.transform.position));
+    }
+
+    [Fact]
+    public void J10_AReplayCopyReEnactsTheVictimUntilItRespawns()
+    {
+        Game game = Play.Round();
+        GameObject victim = game.pads[1];
+        Vector3 first = ActionReplayManager.Instance.getRecordsForPlayer(2)[0].player_position;
+        Play.Kill(game);
+        GameObject copy = GameObject.FindGameObjectsWithTag("Replay").Single();
+        Assert.Equal(first.x + 628.3f, copy.transform.position.x, 3);
+        Assert.Equal(628.3f, victim.transform.position.x, 3);
+        game.Run("wait 4.5");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Replay"));
+    }
+
+    [Fact]
+    public void J11_AimAssistTurnsTowardAnEnemyAhead()
+    {
+        Game game = Play.Round();
+        GameObject player = game.pads[0];
+        player.transform.rotation = Quaternion.Euler(0, 35, 0);
+        game.Run("wait 0.5");
+        Assert.InRange(Vector3.Angle(player.transform.forward, new Vector3(1, 0, 1)), 0, 2);
+    }
+
+    [Fact]
+    public void ReplayManagerKeepsTheLast240RecordsAPlayer()
+    {
+        Play.Round();
+        for (int i = 0; i < 300; i++)
+            ActionReplayManager.Instance.AddRecord(9, new ActionReplayRecord { player_position = new Vector3(i, 0, 0) });
+        ActionReplayManager.Instance.RemoveOutdatedReplays();
+        var records = ActionReplayManager.Instance.getRecordsForPlayer(9);
+        Assert.Equal(240, records.Count);
+        Assert.Equal(60, records[0].player_position.x);
+    }
+
+    [Fact]
+    public void AShotAtOnesOwnCapsuleOrByTheDeadKillsNobody()
+    {
+        Game game = Play.Round();
+        GameObject shooter = game.pads[0], target = game.pads[1];
+        GameObject camera = CameraManager.Instance.GetMyCamera(shooter);
+        camera.GetComponent<CinemachineVirtualCamera>().Follow = null;
+        camera.transform.position = new Vector3(0, 1.6f, 3);
+        camera.transform.rotation = Quaternion.Euler(0, 180, 0);
+        game.Run("shoot 1");
+        game.Run("wait 0.1");
+        Assert.Equal(0, shooter.GetComponent<ScoreKeeper>()._score);
+
+        game = Play.Round();
+        shooter = game.pads[0];
+        target = game.pads[1];
+        shooter.GetComponent<Death>()._alive = false;
+        Play.Kill(game);
+        Assert.True(target.GetComponent<Death>()._alive);
+        Assert.Equal(0, shooter.GetComponent<ScoreKeeper>()._score);
+    }
+}
