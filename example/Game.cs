@@ -21,10 +21,10 @@ public partial class Game
 
     public bool over => Engine.quitting;
 
-    public Game(int seed = 0)
+    public Game()
     {
         Engine.BuildScene = Build;
-        Engine.Start("Menu", seed);
+        Engine.Start("Menu");
         Engine.Frame(frameTime);
     }
 

@@ -33,7 +33,6 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
     }
 
     public class LineRenderer : Component

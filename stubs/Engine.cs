@@ -32,7 +32,7 @@ namespace UnityEngine
         }
 
         /// <summary>Starts a fresh run of the game at the given scene.</summary>
-        public static void Start(string firstScene, int seed = 0)
+        public static void Start(string firstScene)
         {
             time = 0;
             frame = 0;
@@ -40,7 +40,7 @@ namespace UnityEngine
             pendingScene = null;
             PlayerPrefs.values.Clear();
             AudioListener.volume = 1;
-            Random.InitState(seed);
+            Random.InitState(0);
             Load(firstScene);
         }
 

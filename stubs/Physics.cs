@@ -116,12 +116,6 @@ namespace UnityEngine
             return false;
         }
 
-        static bool Overlap(Collider a, Collider b)
-        {
-            Vector3 p = PushOut(a, b);
-            return p.sqrMagnitude > 0;
-        }
-
         /// <summary>The shortest move that takes a out of b, or zero when they don't overlap.</summary>
         internal static Vector3 PushOut(Collider a, Collider b)
         {
@@ -192,7 +186,7 @@ namespace UnityEngine
             List<Collider> all = Colliders().ToList();
             foreach (CharacterController cc in all.OfType<CharacterController>())
             {
-                List<Collider> now = all.Where(c => c.isTrigger && c && c.enabled && c.gameObject.activeInHierarchy && Overlap(cc, c)).ToList();
+                List<Collider> now = all.Where(c => c.isTrigger && PushOut(cc, c).sqrMagnitude > 0).ToList();
                 foreach (Collider t in cc.triggers.Except(now).ToList())
                 {
                     cc.triggers.Remove(t);
