@@ -58,7 +58,7 @@ namespace UnityEngine
             frame++;
             time += deltaTime;
             Time.deltaTime = deltaTime;
-            foreach (MonoBehaviour b in Live()) if (b.started && Runs(b)) b.Send("FixedUpdate");
+            SendAll("FixedUpdate");
             Physics.Step(deltaTime);
             foreach (MonoBehaviour b in Live())
                 if (!b.started && Runs(b))
@@ -66,10 +66,10 @@ namespace UnityEngine
                     b.started = true;
                     b.Send("Start");
                 }
-            foreach (MonoBehaviour b in Live()) if (b.started && Runs(b)) b.Send("Update");
+            SendAll("Update");
             foreach (Routine r in routines.ToList())
                 if (routines.Contains(r) && r.frame < frame && time >= r.resumeAt) Step(r);
-            foreach (MonoBehaviour b in Live()) if (b.started && Runs(b)) b.Send("LateUpdate");
+            SendAll("LateUpdate");
             if (pendingScene != null) Load(pendingScene);
         }
 
@@ -97,6 +97,12 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Live() =>
             objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+
+        /// <summary>The message to every started behaviour that runs, in creation order.</summary>
+        static void SendAll(string message)
+        {
+            foreach (MonoBehaviour b in Live()) if (b.started && Runs(b)) b.Send(message);
+        }
 
         static bool Runs(MonoBehaviour b) => b && b.enabled && b.awoken && b.gameObject.activeInHierarchy;
 

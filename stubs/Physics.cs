@@ -151,11 +151,10 @@ namespace UnityEngine
             {
                 Vector3 lo = c.min - r, hi = c.max + r;
                 float[] min = { lo.x, lo.y, lo.z }, max = { hi.x, hi.y, hi.z };
+                if (Holds(c, origin, radius)) continue;
                 float near = 0, far = float.MaxValue;
-                bool inside = true;
                 for (int i = 0; i < 3 && near <= far; i++)
                 {
-                    inside &= o[i] > min[i] && o[i] < max[i];
                     if (Mathf.Abs(dir[i]) < 1e-6f)
                     {
                         if (o[i] < min[i] || o[i] > max[i]) far = -1;
@@ -165,7 +164,7 @@ namespace UnityEngine
                     near = Mathf.Max(near, Mathf.Min(t1, t2));
                     far = Mathf.Min(far, Mathf.Max(t1, t2));
                 }
-                if (inside || near > far || near > maxDistance || found && near >= hitInfo.distance) continue;
+                if (near > far || near > maxDistance || found && near >= hitInfo.distance) continue;
                 found = true;
                 hitInfo = new RaycastHit { collider = c, distance = near, point = origin + d * near };
             }
@@ -173,9 +172,13 @@ namespace UnityEngine
         }
 
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) =>
-            Solid(layerMask).Any(c => position.x > c.min.x - radius && position.x < c.max.x + radius
-                && position.y > c.min.y - radius && position.y < c.max.y + radius
-                && position.z > c.min.z - radius && position.z < c.max.z + radius);
+            Solid(layerMask).Any(c => Holds(c, position, radius));
+
+        /// <summary>Whether the collider's box, grown by the radius, holds the point.</summary>
+        static bool Holds(Collider c, Vector3 p, float radius) =>
+            p.x > c.min.x - radius && p.x < c.max.x + radius
+            && p.y > c.min.y - radius && p.y < c.max.y + radius
+            && p.z > c.min.z - radius && p.z < c.max.z + radius;
 
         /// <summary>One physics step: bodies move by their velocity, then each enabled CharacterController
         /// sends OnTriggerEnter and OnTriggerExit for the triggers it newly overlaps or left, to both objects.</summary>
