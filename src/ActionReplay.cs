@@ -43,7 +43,7 @@ public class ActionReplay : MonoBehaviour
                 }
                 );
         }
-        else
+        else if (this.gameObject.GetComponent<Death>()._alive == false)
         {
             // Playback advances one record per physics step and stops moving once the records run
             // out, leaving the last pose in place.
@@ -51,15 +51,16 @@ public class ActionReplay : MonoBehaviour
 
             Debug.Log("Replay: " + next);
 
-            if (next < actionReplayRecords.Count)
+            if (next < actionReplayRecordsKiller.Count)
             {
                 SetTransform(next, false);
                 
             }
-            if (next < actionReplayRecordsKiller.Count)
+            if (next < actionReplayRecords.Count)
             {
                 _killer.GetComponent<ActionReplay>().SetTransform(next, true);
             }
+            currentReplayIndex = next;
         }
 
        }
@@ -89,9 +90,9 @@ public class ActionReplay : MonoBehaviour
 
 
                 _killer.GetComponent<ActionReplay>().SetTransform(0, true);
-                // Null when the killer id has never recorded; the Count check during playback
-                // would then throw.
-                actionReplayRecordsKiller = ActionReplayManager.Instance.getRecordsForPlayer(this.GetComponent<Death>()._killerID);
+                // A copy, so the killer's recording goes on without shifting it, and empty when the
+                // killer id has never recorded.
+                actionReplayRecordsKiller = new List<ActionReplayRecord>(ActionReplayManager.Instance.getRecordsForPlayer(this.GetComponent<Death>()._killerID) ?? new List<ActionReplayRecord>());
 
                 isInReplayMode = true;
                 // The controller is disabled so it does not fight the transforms set directly
@@ -101,7 +102,10 @@ public class ActionReplay : MonoBehaviour
                 actionReplayRecords = ActionReplayManager.Instance.getRecordsForPlayer(playerID);
 
                 
-                SetTransform(0, false);
+                if (actionReplayRecordsKiller.Count > 0)
+                {
+                    SetTransform(0, false);
+                }
 
                 // Latches so the replay is set up only once per death; cleared again when the
                 // player is alive.
@@ -111,13 +115,13 @@ public class ActionReplay : MonoBehaviour
         }
         else
         {
-            isInReplayMode = false;
             flipReplay = false;
 
-            if (this.GetComponent<CharacterController>().enabled == false)
+            if (isInReplayMode && this.GetComponent<CharacterController>().enabled == false)
             {
                 this.GetComponent<CharacterController>().enabled = true;
             }
+            isInReplayMode = false;
 
             
             if (_killer)

@@ -55,8 +55,37 @@ public class CombatTests
         GameObject copy = GameObject.FindGameObjectsWithTag("Replay").Single();
         Assert.Equal(first.x + 628.3f, copy.transform.position.x, 3);
         Assert.Equal(628.3f, victim.transform.position.x, 3);
-        game.Run("wait 4.5");
+        game.Run("wait 1");
+        // The killer's recorded past, not where it has been moved since.
+        Assert.Equal(628.3f, victim.transform.position.x, 3);
+        game.Run("wait 3.5");
         Assert.Empty(GameObject.FindGameObjectsWithTag("Replay"));
+
+        // Killed again soon after the respawn, the victim has fewer records than the killer, who
+        // stood at x 8 and then at x 2 for the last 1.5 s before the kill.
+        game.pads[0].transform.position = new Vector3(2, 0, -2);
+        game.Run("wait 1.5");
+        Play.Kill(game);
+        game.Run("wait 3.7");
+        Assert.Equal(630.3f, victim.transform.position.x, 3);
+        // The respawn stays on the map, where the replay does not move it again.
+        game.Run("wait 0.4");
+        Assert.Contains(GameObject.FindGameObjectsWithTag("Respawn"), p => p.transform.position.Equals(victim.transform.position));
+
+        // A killer that has never recorded: one copy, which still re-enacts the victim.
+        game = Play.Round();
+        victim = game.pads[1];
+        game.Run("move 2 0 1");
+        game.Run("wait 0.5");
+        game.Run("move 2 0 0");
+        game.Run("join");
+        Play.Face(game.pads[2], victim.transform.position);
+        game.Run("wait 0.04");
+        game.Run("shoot 3");
+        game.Run("wait 2");
+        Assert.False(victim.GetComponent<Death>()._alive);
+        copy = GameObject.FindGameObjectsWithTag("Replay").Single();
+        Assert.Equal(victim.transform.position.z, copy.transform.position.z, 3);
     }
 
     [Fact]

@@ -37,6 +37,7 @@ public class ZoneTests
         Assert.False(SoundManager.Instance.MusicSource.isPlaying);
         Assert.Equal("win", SoundManager.Instance.EffectsSource.clip.name);
         Assert.Equal(0, winner.GetComponent<ScoreKeeper>()._score);
+        Assert.False(winner.GetComponent<CharacterController>().enabled);
         game.Run("wait 3");
         Assert.False(SoundManager.Instance.EffectsSource.isPlaying);
         game.Run("wait 2.1");
