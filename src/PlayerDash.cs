@@ -23,6 +23,8 @@ public class PlayerDash : MonoBehaviour
 
     public bool _endDash;
 
+    private bool _dashing;
+
     void Start()
     {
         moveScript = GetComponent<StarterAssets.FirstPersonController>();
@@ -35,7 +37,7 @@ public class PlayerDash : MonoBehaviour
 
     void Update()
     {
-        if(moveScript._input.dash)
+        if(moveScript._input.dash && !_dashing)
         {
             StartCoroutine(Dash());
         }
@@ -44,6 +46,7 @@ public class PlayerDash : MonoBehaviour
     IEnumerator Dash()
 
     {
+        _dashing = true;
         Vector3 yOffset = new Vector3(0, 0, 0);
 
         float startTime = Time.time;
@@ -103,8 +106,9 @@ public class PlayerDash : MonoBehaviour
             yield return null;
         }
 
-        // Cleared only after both phases, so Update keeps seeing the dash flag until this
-        // coroutine finishes.
+        // Cleared only after both phases; until then _dashing keeps Update from starting another
+        // dash.
         moveScript._input.dash = false;
+        _dashing = false;
     }
 }

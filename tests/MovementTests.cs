@@ -4,7 +4,7 @@ using Xunit;
 public class MovementTests
 {
     [Fact]
-    public void J14_ADashCarriesThePlayerFarAndTheLaserFollowsTheWeapon()
+    public void J14_OneDashCarriesThePlayerDashSpeedTimesDashTimeAndTheLaserFollowsTheWeapon()
     {
         Game game = Play.Round();
         GameObject player = game.pads[0];
@@ -12,7 +12,8 @@ public class MovementTests
         game.Run("move 1 0 1");
         game.Run("dash 1");
         game.Run("wait 0.5");
-        Assert.True(player.transform.position.z > 6);
+        // 0.5 s of walking at 4 a second, and one dash of 10 a second for 0.2 s.
+        Assert.InRange(player.transform.position.z, 3.9f, 4.1f);
         Assert.Equal(player.transform.GetChild(3).position, player.GetComponent<LineRenderer>().GetPosition(0));
     }
 
