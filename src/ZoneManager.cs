@@ -36,12 +36,11 @@ public class ZoneManager : MonoBehaviour
             // The timer restarts before the swap, so each zone stays for _zoneAppearTime seconds.
             countDown = _zoneAppearTime;
             int zoneNumber;
-            // Draws until it lands on an inactive zone, so two or more zones are needed for this
-            // loop to end.
+            // Draws until it lands on an inactive zone; a single zone is drawn again.
             do
             {
                 zoneNumber = Random.Range(0, zones.Length);
-            } while (zones[zoneNumber].activeSelf);
+            } while (zones[zoneNumber].activeSelf && zones.Length > 1);
 
             foreach (GameObject g in zones)
             {
