@@ -79,10 +79,8 @@ public class CombatTests
         game.Run("wait 0.5");
         game.Run("move 2 0 0");
         game.Run("join");
-        Play.Face(game.pads[2], victim.transform.position);
-        game.Run("wait 0.04");
-        game.Run("shoot 3");
-        game.Run("wait 2");
+        Play.Kill(game, 3, 2);
+        game.Run("wait 1.9");
         Assert.False(victim.GetComponent<Death>()._alive);
         copy = GameObject.FindGameObjectsWithTag("Replay").Single();
         Assert.Equal(victim.transform.position.z, copy.transform.position.z, 3);

@@ -27,12 +27,13 @@ static class Play
 
     public static TextMeshProUGUI Text(GameObject player, int child) => Canvas(player).GetChild(child).GetComponent<TextMeshProUGUI>();
 
-    /// <summary>Player 1 turns to player 2 and shoots it.</summary>
-    public static void Kill(Game game)
+    /// <summary>Player <paramref name="killer"/> (1 unless named) turns to player
+    /// <paramref name="victim"/> (2) and shoots it.</summary>
+    public static void Kill(Game game, int killer = 1, int victim = 2)
     {
-        Face(game.pads[0], game.pads[1].transform.position);
+        Face(game.pads[killer - 1], game.pads[victim - 1].transform.position);
         game.Run("wait 0.04");
-        game.Run("shoot 1");
+        game.Run("shoot " + killer);
         game.Run("wait 0.1");
     }
 }
