@@ -133,16 +133,16 @@ public class ActionReplay : MonoBehaviour
     }
 
     /// <summary>
-    /// The flag picks the list in reverse of its name: true reads actionReplayRecords, which on the
-    /// spawned copy holds the dead player's records.
+    /// True on the spawned replay copy, which reads its own actionReplayRecords (the dead player's
+    /// records); false on the dead player, which follows the killer's records and camera.
     /// </summary>
-    private void SetTransform(int index, bool killer)
+    private void SetTransform(int index, bool replayCopy)
     {
         currentReplayIndex = index;
 
         ActionReplayRecord transformData;
 
-        if (killer)
+        if (replayCopy)
         {
             transformData = actionReplayRecords[index];
         }
@@ -163,7 +163,7 @@ public class ActionReplay : MonoBehaviour
 
         // Only the dead player's own camera follows the recorded camera path; the copy has no
         // camera of its own.
-        if (!killer)
+        if (!replayCopy)
         {
             CameraManager.Instance.GetMyCamera(this.gameObject).transform.position = new Vector3(
             transformData.camera_position.x + ActionReplayManager._MAP_OFFSET_FOR_REPLAY,
