@@ -46,8 +46,6 @@ public class ActionReplayManager : MonoBehaviour
         {
             var keyvaluepair = m_Replays.ElementAt(i);
 
-            int key = keyvaluepair.Key;
-
             List<ActionReplayRecord> value = keyvaluepair.Value;
 
             // Keeps at most 240 records per player; at the default 50 physics steps per second
