@@ -56,26 +56,26 @@ public class BindCamera : MonoBehaviour
     /// </summary>
     private void AssignParticleLayers(int layer)
     {
-        Transform trans = gameObject.transform.GetChild(4); ;
+        Transform trans = gameObject.transform.GetChild(4);
 
-        int number = 5;
+        int particleLayerOffset = 5;
 
         switch (layer)
         {
             case 6:
-                trans.gameObject.layer = layer + number;
+                trans.gameObject.layer = layer + particleLayerOffset;
                 break;
 
             case 7:
-                trans.gameObject.layer = layer + number;
+                trans.gameObject.layer = layer + particleLayerOffset;
                 break;
 
             case 8:
-                trans.gameObject.layer = layer + number;
+                trans.gameObject.layer = layer + particleLayerOffset;
                 break;
 
             case 9:
-                trans.gameObject.layer = layer + number;
+                trans.gameObject.layer = layer + particleLayerOffset;
                 break;
 
             default:
