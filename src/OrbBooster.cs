@@ -14,7 +14,7 @@ public class OrbBooster : MonoBehaviour
     [SerializeField]
     private float boostDuration;
 
-    GameObject _gameObject;
+    GameObject _boostedObject;
     
     [SerializeField]
     private UnityEvent onBoost;
@@ -46,11 +46,11 @@ public class OrbBooster : MonoBehaviour
         // This is cleared before the first yield, so re-entering during a boost starts no second
         // boost.
         _active = false;
-        _gameObject = other.gameObject;
+        _boostedObject = other.gameObject;
         // The entering collider must carry a FirstPersonController. It is disabled so its own
         // movement doesn't fight the boost.
-        _gameObject.GetComponent<StarterAssets.FirstPersonController>().enabled = false;
-        CharacterController controller = _gameObject.GetComponent<StarterAssets.FirstPersonController>()._controller;
+        _boostedObject.GetComponent<StarterAssets.FirstPersonController>().enabled = false;
+        CharacterController controller = _boostedObject.GetComponent<StarterAssets.FirstPersonController>()._controller;
         float startTime = Time.time;
         while(Time.time < startTime + boostDuration){
             // boostDirection isn't normalized, so its length scales the speed. A unit direction at
@@ -58,7 +58,7 @@ public class OrbBooster : MonoBehaviour
             controller.Move(boostDirection*boostVelocity * Time.deltaTime);
             yield return null;
         }
-        _gameObject.GetComponent<StarterAssets.FirstPersonController>().enabled = true;
+        _boostedObject.GetComponent<StarterAssets.FirstPersonController>().enabled = true;
         // This fires when the boost ends, not when it starts.
         onBoost?.Invoke();
     }
