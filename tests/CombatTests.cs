@@ -8,7 +8,7 @@ using Xunit;
 public class CombatTests
 {
     [Fact]
-    public void J8_AimingSwapsTheCrosshairAndAShotKillsAndScores()
+    public void AimingSwapsTheCrosshairAndAShotKillsAndScores()
     {
         Game game = Play.Round();
         GameObject shooter = game.pads[0], target = game.pads[1];
@@ -27,7 +27,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void J9_TheVictimSeesADeathScreenThenRespawnsOnAFreePoint()
+    public void TheVictimSeesADeathScreenThenRespawnsOnAFreePoint()
     {
         Game game = Play.Round();
         GameObject killer = game.pads[0], victim = game.pads[1];
@@ -46,18 +46,18 @@ public class CombatTests
     }
 
     [Fact]
-    public void J10_AReplayCopyReEnactsTheVictimUntilItRespawns()
+    public void AReplayCopyReEnactsTheVictimUntilItRespawns()
     {
         Game game = Play.Round();
         GameObject victim = game.pads[1];
         Vector3 first = ActionReplayManager.Instance.getRecordsForPlayer(2)[0].player_position;
         Play.Kill(game);
         GameObject copy = GameObject.FindGameObjectsWithTag("Replay").Single();
-        Assert.Equal(first.x + 628.3f, copy.transform.position.x, 3);
-        Assert.Equal(628.3f, victim.transform.position.x, 3);
+        Assert.Equal(first.x + ActionReplayManager._MAP_OFFSET_FOR_REPLAY, copy.transform.position.x, 3);
+        Assert.Equal(ActionReplayManager._MAP_OFFSET_FOR_REPLAY, victim.transform.position.x, 3);
         game.Run("wait 1");
         // The killer's recorded past, not where it has been moved since.
-        Assert.Equal(628.3f, victim.transform.position.x, 3);
+        Assert.Equal(ActionReplayManager._MAP_OFFSET_FOR_REPLAY, victim.transform.position.x, 3);
         game.Run("wait 3.5");
         Assert.Empty(GameObject.FindGameObjectsWithTag("Replay"));
 
@@ -67,7 +67,7 @@ public class CombatTests
         game.Run("wait 1.5");
         Play.Kill(game);
         game.Run("wait 3.7");
-        Assert.Equal(630.3f, victim.transform.position.x, 3);
+        Assert.Equal(2 + ActionReplayManager._MAP_OFFSET_FOR_REPLAY, victim.transform.position.x, 3);
         // The respawn stays on the map, where the replay does not move it again.
         game.Run("wait 0.4");
         Assert.Contains(GameObject.FindGameObjectsWithTag("Respawn"), p => p.transform.position.Equals(victim.transform.position));
@@ -87,7 +87,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void J11_AimAssistTurnsTowardAnEnemyAhead()
+    public void AimAssistTurnsTowardAnEnemyAhead()
     {
         Game game = Play.Round();
         GameObject player = game.pads[0];

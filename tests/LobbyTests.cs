@@ -9,7 +9,7 @@ public class LobbyTests
         GameObject.FindGameObjectsWithTag("Respawn").Any(p => p.transform.position.x == player.transform.position.x && p.transform.position.z == player.transform.position.z);
 
     [Fact]
-    public void J5_EachPadBecomesAPlayerWithItsOwnCameraUpToFour()
+    public void EachPadBecomesAPlayerWithItsOwnCameraUpToFour()
     {
         var game = new Game();
         game.Run("play");
@@ -32,7 +32,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void J6_TwoPlayersStartTheRoundAfterASevenSecondCountdown()
+    public void TwoPlayersStartTheRoundAfterASevenSecondCountdown()
     {
         var game = new Game();
         game.Run("play");
@@ -52,7 +52,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void J7_SticksWalkAndTurnThePlayerOnTheFloor()
+    public void SticksWalkAndTurnThePlayerOnTheFloor()
     {
         Game game = Play.Round();
         GameObject player = game.pads[0];
@@ -69,7 +69,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void J17_CameraSwapFollowsAnotherPlayerAndResets()
+    public void CameraSwapFollowsAnotherPlayerAndResets()
     {
         Game game = Play.Round();
         GameObject one = game.pads[0], two = game.pads[1];

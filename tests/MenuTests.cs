@@ -8,14 +8,14 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void J1_MenuOpensWithDefaultVolumeAndMusic()
+    public void MenuOpensWithDefaultVolumeAndMusic()
     {
         string screen = new Game().Run("show");
         Assert.Contains("volume slider 0.50, listener volume 0.25, menu music playing", screen);
     }
 
     [Fact]
-    public void J2_VolumeIsAppliedSquaredStoredAndShownAgainAfterAGame()
+    public void VolumeIsAppliedSquaredStoredAndShownAgainAfterAGame()
     {
         var game = new Game();
         game.Run("volume 0.8");
@@ -28,7 +28,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_PlayAndStartLoadTheArenaAndStopTheMenuMusic()
+    public void PlayAndStartLoadTheArenaAndStopTheMenuMusic()
     {
         var game = new Game();
         AudioSource music = Game.Get<AudioSource>(game.mainMenu, "_musicSource");
@@ -40,7 +40,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_ExitStopsTheMusicAndEndsTheGame()
+    public void ExitStopsTheMusicAndEndsTheGame()
     {
         var game = new Game();
         AudioSource music = Game.Get<AudioSource>(game.mainMenu, "_musicSource");
@@ -50,7 +50,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J19_DropdownSampleShowsTheSelectionOrAnError()
+    public void DropdownSampleShowsTheSelectionOrAnError()
     {
         var game = new Game();
         game.Run("dropdown 1 -1");
@@ -60,7 +60,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J20_DigitsFieldKeepsOnlyDigits()
+    public void DigitsFieldKeepsOnlyDigits()
     {
         var game = new Game();
         game.Run("digits 12a3");

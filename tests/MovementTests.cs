@@ -4,7 +4,7 @@ using Xunit;
 public class MovementTests
 {
     [Fact]
-    public void J14_OneDashCarriesThePlayerDashSpeedTimesDashTimeAndTheLaserFollowsTheWeapon()
+    public void OneDashCarriesThePlayerDashSpeedTimesDashTimeAndTheLaserFollowsTheWeapon()
     {
         Game game = Play.Round();
         GameObject player = game.pads[0];
@@ -18,7 +18,7 @@ public class MovementTests
     }
 
     [Fact]
-    public void J15_TheBoosterCarriesThePlayerThenWaitsTenSecondsAfterAnExit()
+    public void TheBoosterCarriesThePlayerThenWaitsTenSecondsAfterAnExit()
     {
         Game game = Play.Round();
         GameObject player = game.pads[0];
@@ -39,7 +39,7 @@ public class MovementTests
     }
 
     [Fact]
-    public void J16_WalkingIntoABoxPushesItSideways()
+    public void WalkingIntoABoxPushesItSideways()
     {
         Game game = Play.Round();
         GameObject player = game.pads[0];

@@ -7,7 +7,7 @@ public class ZoneTests
     static GameObject ActiveZone() => GameObject.FindGameObjectsWithTag("Zone").Single();
 
     [Fact]
-    public void J12_TheActiveZonePaysOnEnteringAndEachSecondThenMoves()
+    public void TheActiveZonePaysOnEnteringAndEachSecondThenMoves()
     {
         Game game = Play.Round();
         GameObject player = game.pads[0], zone = ActiveZone();
@@ -23,7 +23,7 @@ public class ZoneTests
     }
 
     [Fact]
-    public void J13_TheWinnerIsShownAndTheMenuReturns()
+    public void TheWinnerIsShownAndTheMenuReturns()
     {
         Game game = Play.Round();
         GameObject winner = game.pads[0];
@@ -45,7 +45,7 @@ public class ZoneTests
     }
 
     [Fact]
-    public void J18_SoundManagerPlaysAndStopsClips()
+    public void SoundManagerPlaysAndStopsClips()
     {
         Play.Round();
         SoundManager sound = SoundManager.Instance;
